@@ -33,7 +33,7 @@ public class SetupScale : MonoBehaviour {
 
 	// Check Whether the application in the right device which is matched with Aspect Ratio
 	public bool isAspectRatioSameWithEditor(){
-		return true;
+		return aspectRatioTypeInEditorMode == aspectRatioTypeInCurrentDevice;
 	}
 
 	public void scaleTheTextureWithScreen(){

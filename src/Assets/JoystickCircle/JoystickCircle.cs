@@ -323,6 +323,7 @@ public class JoystickCircle : MonoBehaviour{
 	
 	// processDoubleClick
 	public void ProcessDoubleClick(){
+		ResetCamera();
 	}
 	
 	private void Update(){
