@@ -90,8 +90,17 @@ public class CameraTests
 			new Touch { fingerId = 1, position = new Vector2(700, 400), phase = TouchPhase.Began } };
 		Input.keysHeld.Add(KeyCode.RightArrow);
 		Frames(15);
+		Input.touches[0] = new Touch { fingerId = 0, position = new Vector2(600, 400), phase = TouchPhase.Moved };
+		Frames(1);
 
 		Assert.Equal(Quaternion.identity, Pivot);
+		Assert.Equal(0, Program.joystick.lastFingerId);
+		Assert.Equal(0.977f, Program.joystick.outputForce, 3);
+
+		Input.keysHeld.Clear();
+		Input.touches.RemoveAt(1);
+		Frames(1);
+		Assert.True(Pivot.y > 0);
 	}
 
 	[Fact]

@@ -472,7 +472,7 @@ public class JoystickCircle : MonoBehaviour{
 					
 					showThumbFinger(touchPositionFinger);
 				}
-				else {
+				else if (lastFingerId == -1) {
 					Reset();
 					isResetPreviously = true;
 				}
