@@ -63,16 +63,14 @@ public class LetterTileScript : MonoBehaviour
 				
 				if (GameGUI.selectedtile == null)
 				{
-					string bob = gameObject.name;
-					
-					GameGUI.gameGui.selectLetter(System.Convert.ToInt32(bob));
+					GameGUI.gameGui.selectLetter(System.Convert.ToInt32(gameObject.name));
 					
 					SoundEffect.Play(Sound.badselection);
 				}
 				else
 				{
-					string name1 = GameGUI.selectedtile.name;
-					if (GameGUI.gameGui.foundWord(System.Convert.ToInt32(name1), System.Convert.ToInt32(mytag)))
+					string selectedName = GameGUI.selectedtile.name;
+					if (GameGUI.gameGui.foundWord(System.Convert.ToInt32(selectedName), System.Convert.ToInt32(mytag)))
 					{
 						SoundEffect.Play(Sound.foundword);
 						
@@ -83,7 +81,7 @@ public class LetterTileScript : MonoBehaviour
 						GameGUI.selectedeffect2.SetActive(false);
 						
 						GameGUI.selectedtile = null;
-						GameGUI.gameGui.markFoundWord(System.Convert.ToInt32(name1), System.Convert.ToInt32(mytag));						
+						GameGUI.gameGui.markFoundWord(System.Convert.ToInt32(selectedName), System.Convert.ToInt32(mytag));						
 						GameGUI.gameGui.updateScore();
 						GameGUI.gameGui.checkPuzzleTilesWon();
 					}
@@ -95,11 +93,8 @@ public class LetterTileScript : MonoBehaviour
 							GameGUI.selectedeffect2.SetActive(false);
 						}
 												
-						string name2 = gameObject.name;
-						string name3 = GameGUI.selectedtile.name;
-
-						GameGUI.gameGui.unselectLetter(System.Convert.ToInt32(name3));
-						GameGUI.gameGui.selectLetter(System.Convert.ToInt32(name2));
+						GameGUI.gameGui.unselectLetter(System.Convert.ToInt32(GameGUI.selectedtile.name));
+						GameGUI.gameGui.selectLetter(System.Convert.ToInt32(gameObject.name));
 						
 						SoundEffect.Play(Sound.badselection);
 					}
