@@ -60,12 +60,10 @@ public class SetupScale : MonoBehaviour {
 		
 		aspectRatioTypeInCurrentDevice = AspectRatioExtended.NAN;
 
-		if ((cameraAspectRatio == (960f/640f)) ||
-		    (cameraAspectRatio == (960f/640f))) {
+		if (cameraAspectRatio == (960f/640f)) {
 			aspectRatioTypeInCurrentDevice = AspectRatioExtended.iPhones;
 		}
-		else if ((cameraAspectRatio == (1024f/768f)) ||
-		         (cameraAspectRatio == (1024f/768f))) {
+		else if (cameraAspectRatio == (1024f/768f)) {
 			aspectRatioTypeInCurrentDevice = AspectRatioExtended.iPad;
 		}
 		
